@@ -466,8 +466,8 @@ public partial class GUIManager : MonoBehaviour
 			Chapter3Stars [0] = 0;
 		if (TotalStars >= Chapter4Unlock && Chapter4Stars [0] == -1)
 			Chapter4Stars [0] = 0;
-		if (TotalStars >= Chapter4Unlock && Chapter4Stars [0] == -1)
-			Chapter4Stars [0] = 0;
+		if (TotalStars >= Chapter5Unlock && Chapter5Stars [0] == -1)
+			Chapter5Stars [0] = 0;
 	}
 	
 	//totals the stars earned in each chapter

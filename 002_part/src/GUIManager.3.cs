@@ -367,7 +367,7 @@ public partial class GUIManager : MonoBehaviour
 				lclass.LevelName = createdName;
 				lclass.Author = Name;
 				lclass.LevelID = UnityEngine.PlayerPrefs.GetInt("MyCreated_" + createdName + "_ID");
-				lclass.numElements = UnityEngine.PlayerPrefs.GetInt("MyCreated_" + createdName + "_size");
+				lclass.numElements = UnityEngine.PlayerPrefs.GetInt("MyCreated_" + createdName + "_Size");
 				lclass.Rating = 0;
 				if(lclass.LevelID != -1)
 					levelIDString += lclass.LevelID + ",";

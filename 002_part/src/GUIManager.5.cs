@@ -118,8 +118,8 @@ public partial class GUIManager : MonoBehaviour
 				
 				SpawnObject.transform.localScale = new Vector3(width, height, 1);
 				
-				float localPosX = UnityBuiltins.parseFloat(posString[2]);
-				float localPosY = UnityBuiltins.parseFloat(posString[3]);
+				float localPosX = UnityBuiltins.parseFloat(scaleString[2]);
+				float localPosY = UnityBuiltins.parseFloat(scaleString[3]);
 				
 				// Edits the bounds and particle speed to match the stored length and offset
 				((BoxCollider)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(BoxCollider) )).isTrigger = false;
@@ -159,8 +159,8 @@ public partial class GUIManager : MonoBehaviour
 				
 				SpawnObject.transform.localScale = new Vector3(width, height, 1);
 				
-				float localPosX = UnityBuiltins.parseFloat(posString[2]);
-				float localPosY = UnityBuiltins.parseFloat(posString[3]);
+				float localPosX = UnityBuiltins.parseFloat(scaleString[2]);
+				float localPosY = UnityBuiltins.parseFloat(scaleString[3]);
 				
 				// Edits the bounds and particle speed to match the stored length and offset
 				((BoxCollider)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(BoxCollider) )).isTrigger = false;
