@@ -65,7 +65,7 @@ namespace UnityEngine
 				bool engine = type.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!engine && (!field.IsPublic || field.IsNotSerialized)) continue;
+					if (!engine && !field.IsPublic) continue;
 					object value = field.GetValue(from);
 					if (value is Array)
 					{

@@ -342,6 +342,8 @@ public partial class GUIManager : MonoBehaviour {
         if (PlayerPrefs.HasKey("Name")) Name = PlayerPrefs.GetString("Name");
         
         rowSeparation = 85;
+        width = Screen.width;
+        height = Screen.height;
         
         Anim = new int[] {26,27,28,29,30,30,30,29,28,27,26,0,0,26,27,28,29,30,30,30,29,28,27,26,0,0,26,27,28,29,30,30,30,29,28,27,26,18,25};
         
