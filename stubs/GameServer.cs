@@ -47,8 +47,8 @@ public class GameServer
 	string Answer(HttpListenerRequest request)
 	{
 		Dictionary<string, string> form = new Dictionary<string, string>();
-		string query = new StreamReader(request.InputStream).ReadToEnd();
-		foreach (string pair in (query + "&" + request.Url.Query.TrimStart('?')).Split('&'))
+		string body = new StreamReader(request.InputStream).ReadToEnd();
+		foreach (string pair in (body + "&" + request.Url.Query.TrimStart('?')).Split('&'))
 			if (pair.Contains("="))
 				form[Uri.UnescapeDataString(pair.Split('=')[0])] = Uri.UnescapeDataString(pair.Split('=')[1].Replace('+', ' '));
 		switch (request.Url.AbsolutePath)
