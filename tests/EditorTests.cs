@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -205,6 +206,15 @@ public class EditorTests
 		Assert.Equal(Structure.Find("Ice").localScale.x / 35 * 3.8f * 1.8f, ice.GetComponent<ParticleEmitter>().maxEmission, 3);
 		Assert.Equal(new[] { "EndLoc", "StartLoc" }, Names(Structure.Find("ElevatorPair")));
 		Assert.Equal(new Vector3(5, 5, 0), Structure.Find("WaterWallButton").Find("WaterWall").position);
+
+		// saved on a device whose numbers take decimal commas, with a travel time of 1000 or more
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Structure.Find("ElevatorPair").Find("StartLoc").GetComponent<Elevator>().mvmntTime = 1500.5f;
+		Play.Editor.Save("save");
+		gui.loadEditorData("Falls");
+		Play.Frame();
+		Assert.Equal(fireBox.y + 3.6f, Structure.Find("Fire").Find("Fire").GetComponent<BoxCollider>().size.y, 3);
+		Assert.Equal(1500.5f, Structure.Find("ElevatorPair").Find("EndLoc").GetComponent<Elevator>().mvmntTime);
 	}
 
 	[Fact]

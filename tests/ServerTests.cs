@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +39,16 @@ public class ServerTests : IDisposable
 		Assert.True(Play.Until(() => server.stats.ContainsKey("7")));
 		string zeros = new string('0', 19);
 		Assert.Equal("AM30,0,1.50,0.00,0.00,3" + zeros + "," + zeros + "1," + zeros + "0", server.stats["7"]);
+
+		// on a device whose numbers take decimal commas
+		StartWithServer(() =>
+		{
+			PlayerPrefs.SetInt("id", 8);
+			PlayerPrefs.SetFloat("TimePlayed", 5400);
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		});
+		Assert.True(Play.Until(() => server.stats.ContainsKey("8")));
+		Assert.StartsWith("AM-1,0,1.50,0.00,0.00,", server.stats["8"]);
 	}
 
 	[Fact]

@@ -56,6 +56,17 @@ public class StartTests
 		Assert.Equal(15f, GameObject.Find("Grid").transform.position.z);
 		Assert.Equal("YOUR_FREE_VERSION_BILLING_PUBLIC_KEY", IABAndroid.publicKey);
 		Assert.True(FacebookAndroid.initialized);
+
+		// a language file that ends with a newline
+		TextAsset english = (TextAsset)Resources.Load("English");
+		string text = english.text;
+		english.text = text + "\n";
+		try
+		{
+			gui = Play.Start(() => PlayerPrefs.SetString("Language", "en"));
+			Assert.Equal("Wall", gui.ObjectList.First(o => o.PrefabName == "Block").ButtonLabel);
+		}
+		finally { english.text = text; }
 	}
 
 	[Fact]

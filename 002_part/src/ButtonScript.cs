@@ -88,6 +88,7 @@ public class ButtonScript : MonoBehaviour {
 		
 				Vector2 size2 = new Vector2(1.0f *(xSize * 96f/16f)/16f, 1.0f * (ySize * 1.50f/2.0f));
 			
+				Destroy(Sibling.renderer.material);
 				Sibling.renderer.sharedMaterial = materials2[PatternNumber];
 				Sibling.renderer.material.mainTextureScale = size2;
 			} else

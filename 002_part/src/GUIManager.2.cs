@@ -300,12 +300,12 @@ public partial class GUIManager : MonoBehaviour
 					if (SecondTap) {
 						SecondTapEnd = Time.time;
 						if (SecondTapEnd - FirstTapStart < .5f)
-							if ((touch.position - FirstTapLocEnd).magnitude < 200) {
+							if ((touch.position - FirstTapLocStart).magnitude < 200) {
 								levelEditorInst.Target1 = emptyGameObject;
 								levelEditorInst.Target2 = emptyGameObject;
 							}
 						SecondTap = false;
-						FirstTapStart = FirstTapEnd + 1;
+						FirstTapStart = FirstTapEnd - 1;
 					}
 					if (!SecondTap)
 						if (FirstTapEnd - FirstTapStart < .5f)

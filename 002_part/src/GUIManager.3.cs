@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Boo.Lang;
 using UnityScript.Lang;
 
@@ -111,9 +112,9 @@ public partial class GUIManager : MonoBehaviour
 			genderData = "0";
 		myData = "A"
 		    + Gender + Age.ToString() + "," + genderData + "," +
-			(TimePlayed/3600).ToString("n2") + "," +
-			(OnlineTimePlayed/3600).ToString("n2") + "," +
-			(EditorTimePlayed/3600).ToString("n2") + ",";
+			(TimePlayed/3600).ToString("F2", CultureInfo.InvariantCulture) + "," +
+			(OnlineTimePlayed/3600).ToString("F2", CultureInfo.InvariantCulture) + "," +
+			(EditorTimePlayed/3600).ToString("F2", CultureInfo.InvariantCulture) + ",";
 	    
 		int counter = 0;
 		for(counter = 0; counter < 20; counter ++)

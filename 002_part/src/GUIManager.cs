@@ -438,6 +438,8 @@ public partial class GUIManager : MonoBehaviour {
         foreach(string Line in LinesData) {
             string CleanLine = Line.Replace("\"", "");
             string[] IndvLine = CleanLine.Split("="[0]);
+            if (IndvLine.Length < 2)
+                continue;
             languageDictionary[IndvLine[0]] = IndvLine[1];
         }
         
