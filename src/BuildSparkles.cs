@@ -59,7 +59,7 @@ public class BuildSparkles : MonoBehaviour
 		int[] tris = new int[vertsList.Count * 3];
 		for (int i = 0; i < vertsList.Count; i++)
 		{
-			tris[i] = Mathf.FloorToInt(i / (float)3);
+			tris[i] = Mathf.FloorToInt(i / 3f);
 		}
 		mesh.triangles = tris;
 	}

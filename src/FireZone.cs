@@ -25,12 +25,12 @@ public class FireZone : MonoBehaviour {
 				Transform otherCollider=other.transform;
 				otherCollider.rigidbody.velocity = new Vector3(0,0,0);
 				GUIControllerObj.SteamSetting = GUIControllerObj.FXSetting;
-				((AudioSource)gameControllerObj.transform.FindChild("Steam").GetComponent(typeof(AudioSource))).volume = (float)GUIControllerObj.FXSetting;
+				((AudioSource)gameControllerObj.transform.FindChild("Steam").GetComponent(typeof(AudioSource))).volume = GUIControllerObj.FXSetting;
 				other.gameObject.layer=8;
 				otherCollider.GetComponent<GravityControl>().InvertGravity=true;
 				other.renderer.material .SetColor ("_TintColor", col);
 				other.particleEmitter.emit= true;
-				((ParticleEmitter)((Transform)other.transform.FindChild("GameObject")).GetComponent(typeof(ParticleEmitter))).emit = false;
+				((ParticleEmitter)other.transform.FindChild("GameObject").GetComponent(typeof(ParticleEmitter))).emit = false;
 			}
 		}
 		

@@ -86,20 +86,20 @@ public partial class GUIManager : MonoBehaviour
 	
 	public virtual void  adjustFX(int volume)
 	{
-		((AudioSource) gameControllerObj.transform.FindChild("ButtonClick").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("BlockGum").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("BlockPit").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("BlockSlide").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("BlockWall").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("Chirp").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("Flap").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("Star").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("Jump").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("Land").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("End").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("Pipe").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("Victory").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
-		((AudioSource) gameControllerObj.transform.FindChild("ButtonWall").GetComponent(typeof(AudioSource))).volume = (float)FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("ButtonClick").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("BlockGum").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("BlockPit").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("BlockSlide").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("BlockWall").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("Chirp").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("Flap").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("Star").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("Jump").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("Land").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("End").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("Pipe").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("Victory").GetComponent(typeof(AudioSource))).volume = FXSetting;
+		((AudioSource) gameControllerObj.transform.FindChild("ButtonWall").GetComponent(typeof(AudioSource))).volume = FXSetting;
 	}
 	
 	public virtual void  submitData()
@@ -281,7 +281,7 @@ public partial class GUIManager : MonoBehaviour
 							obj.name = "PipeStart";
 							obj.transform.parent = obj1.transform;
 							levelEditorInst.Target1 = obj;
-							((BoxCollider) ((Transform) obj.transform.Find("PipeStart")).GetComponent(typeof(BoxCollider))).isTrigger = false;
+							((BoxCollider) obj.transform.Find("PipeStart").GetComponent(typeof(BoxCollider))).isTrigger = false;
 						}
 					}
 					else{
@@ -296,16 +296,16 @@ public partial class GUIManager : MonoBehaviour
 						levelEditorInst.Target1 = obj;
 						obj.transform.parent = GameObject.Find("structure").transform;
 						if(obj.name == "WaterWallButton" || obj.name == "GasWallButton")
-							((BoxCollider) ((Transform) obj.transform.Find("Button")).GetComponent(typeof(BoxCollider))).isTrigger = false;
+							((BoxCollider) obj.transform.Find("Button").GetComponent(typeof(BoxCollider))).isTrigger = false;
 						if(ObjectList[(int)ObjNum].PrefabName == "WaterWallButton"){
 							obj.transform.position = Vector3.zero;
-							levelEditorInst.Target1 = ((Transform) obj.transform.Find("Button")).transform.gameObject;
-							levelEditorInst.Target2 = ((Transform) obj.transform.Find("WaterWall")).transform.gameObject;
+							levelEditorInst.Target1 = obj.transform.Find("Button").transform.gameObject;
+							levelEditorInst.Target2 = obj.transform.Find("WaterWall").transform.gameObject;
 						}
 						else if(ObjectList[(int)ObjNum].PrefabName == "GasWallButton"){
 							obj.transform.position = Vector3.zero;
-							levelEditorInst.Target1 = ((Transform) obj.transform.Find("Button")).transform.gameObject;
-							levelEditorInst.Target2 = ((Transform) obj.transform.Find("GasWall")).transform.gameObject;
+							levelEditorInst.Target1 = obj.transform.Find("Button").transform.gameObject;
+							levelEditorInst.Target2 = obj.transform.Find("GasWall").transform.gameObject;
 						}
 					}
 					
@@ -315,18 +315,18 @@ public partial class GUIManager : MonoBehaviour
 					if(obj.name == "Water"){
 						foreach(Transform child in obj.transform){
 							foreach (Transform child1 in child.transform){
-								((Rigidbody) ((Transform) child1).GetComponent(typeof(Rigidbody))).constraints = RigidbodyConstraints.FreezeAll;
+								((Rigidbody) child1.GetComponent(typeof(Rigidbody))).constraints = RigidbodyConstraints.FreezeAll;
 							}
 						}
 					}
 					else{
 						foreach (Transform child in obj.transform){
-							((Transform) child).gameObject.layer = 0;
+							child.gameObject.layer = 0;
 						}
 					}
 					
 					if(obj.name == "Pit" || obj.name == "End" || obj.name == "Fire" || obj.name == "Ice")
-						((BoxCollider) ((Transform) obj.transform.Find(obj.name)).GetComponent(typeof(BoxCollider))).isTrigger = false;
+						((BoxCollider) obj.transform.Find(obj.name).GetComponent(typeof(BoxCollider))).isTrigger = false;
 					else if(obj.name == "BlockPit")
 						((BoxCollider) obj.transform.GetComponent(typeof(BoxCollider))).isTrigger = false;
 					
@@ -347,7 +347,7 @@ public partial class GUIManager : MonoBehaviour
 						foreach (MonoBehaviour monoBeh in obj.GetComponents(typeof(MonoBehaviour)))
 							monoBeh.enabled = false;
 						obj.transform.parent = obj1.transform;
-						((BoxCollider) ((Transform) obj.transform.Find("PipeEnd")).GetComponent(typeof(BoxCollider))).isTrigger = false;
+						((BoxCollider) obj.transform.Find("PipeEnd").GetComponent(typeof(BoxCollider))).isTrigger = false;
 					}
 				}
 			}

@@ -171,7 +171,7 @@ public class LevelEditor : MonoBehaviour
 				
 			}
 			else if(Target1.name == "Fire" ||Target1.name == "Ice")
-				FireHeight = ((BoxCollider)((Transform)Target1.transform.Find(Target1.name).transform).GetComponent(typeof(BoxCollider))).size.y -1.8f;
+				FireHeight = ((BoxCollider)Target1.transform.Find(Target1.name).transform.GetComponent(typeof(BoxCollider))).size.y -1.8f;
 			else if(Target1.name == "Button")
 			{
 				
