@@ -88,10 +88,10 @@ public partial class GUIManager : MonoBehaviour
 				SetRandomY = SpawnObject.transform.eulerAngles; 
 				SetRandomY.y = randomY; SpawnObject.transform.eulerAngles = SetRandomY;
 				
-				int Xrotate = -90;
+				int Zrotate = -90;
 				Vector3 CorrectRotate;
 				CorrectRotate = SpawnObject.transform.eulerAngles; 
-				CorrectRotate.z = Xrotate; SpawnObject.transform.eulerAngles = CorrectRotate;
+				CorrectRotate.z = Zrotate; SpawnObject.transform.eulerAngles = CorrectRotate;
 				
 				SpawnObject.transform.localScale = new Vector3 ( 30, 30, 30);
 				SpawnObject.name = currentPrefab;
@@ -118,20 +118,20 @@ public partial class GUIManager : MonoBehaviour
 				
 				SpawnObject.transform.localScale = new Vector3(width, height, 1);
 				
-				float localPosX = UnityBuiltins.parseFloat(scaleString[2]);
-				float localPosY = UnityBuiltins.parseFloat(scaleString[3]);
+				float boundsHeight = UnityBuiltins.parseFloat(scaleString[2]);
+				float boundsOffset = UnityBuiltins.parseFloat(scaleString[3]);
 				
 				// Edits the bounds and particle speed to match the stored length and offset
 				((BoxCollider)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(BoxCollider) )).isTrigger = false;
 				Vector3 boundsSize = ((BoxCollider)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(BoxCollider) )).size;
-				boundsSize.y = localPosX;
+				boundsSize.y = boundsHeight;
 				((BoxCollider)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(BoxCollider) )).size = boundsSize;
 				Vector3 boundsCenter = ((BoxCollider)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(BoxCollider) )).center;
-				boundsCenter.y = localPosY;
+				boundsCenter.y = boundsOffset;
 				((BoxCollider)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(BoxCollider) )).center = boundsCenter;
 				
 				Vector3 emitVelocity = ((ParticleEmitter)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(ParticleEmitter) )).localVelocity;
-				emitVelocity.y = localPosX/2;
+				emitVelocity.y = boundsHeight/2;
 				((ParticleEmitter)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(ParticleEmitter) )).localVelocity = emitVelocity;
 				((ParticleEmitter)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(ParticleEmitter) )).minEnergy = 2;
 				((ParticleEmitter)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(ParticleEmitter) )).maxEnergy = 2;
@@ -145,8 +145,8 @@ public partial class GUIManager : MonoBehaviour
 				((BuildFireMesh)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(BuildFireMesh) )).ConstructFire();
 				
 				// Allows the emission frequency to be greater or less to represent the width of the fire
-				((ParticleEmitter)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(ParticleEmitter) )).maxEmission = (width / 35) * localPosX * 1.8f;
-				((ParticleEmitter)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(ParticleEmitter) )).minEmission = (width / 35) * localPosX * 1.8f;
+				((ParticleEmitter)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(ParticleEmitter) )).maxEmission = (width / 35) * boundsHeight * 1.8f;
+				((ParticleEmitter)SpawnObject.transform.FindChild ( "Fire" ).GetComponent( typeof(ParticleEmitter) )).minEmission = (width / 35) * boundsHeight * 1.8f;
 				
 				// Disables any attached scripts, which aren't needed
 				foreach (MonoBehaviour script in SpawnObject.transform.FindChild ( "Fire" ).GetComponents<MonoBehaviour>()) {
@@ -159,20 +159,20 @@ public partial class GUIManager : MonoBehaviour
 				
 				SpawnObject.transform.localScale = new Vector3(width, height, 1);
 				
-				float localPosX = UnityBuiltins.parseFloat(scaleString[2]);
-				float localPosY = UnityBuiltins.parseFloat(scaleString[3]);
+				float boundsHeight = UnityBuiltins.parseFloat(scaleString[2]);
+				float boundsOffset = UnityBuiltins.parseFloat(scaleString[3]);
 				
 				// Edits the bounds and particle speed to match the stored length and offset
 				((BoxCollider)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(BoxCollider) )).isTrigger = false;
 				Vector3 boundsSize = ((BoxCollider)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(BoxCollider) )).size;
-				boundsSize.y = localPosX;
+				boundsSize.y = boundsHeight;
 				((BoxCollider)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(BoxCollider) )).size = boundsSize;
 				Vector3 boundsCenter = ((BoxCollider)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(BoxCollider) )).center;
-				boundsCenter.y = localPosY;
+				boundsCenter.y = boundsOffset;
 				((BoxCollider)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(BoxCollider) )).center = boundsCenter;
 				
 				Vector3 emitVelocity = ((ParticleEmitter)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(ParticleEmitter) )).localVelocity;
-				emitVelocity.y = localPosX/2;
+				emitVelocity.y = boundsHeight/2;
 				((ParticleEmitter)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(ParticleEmitter) )).localVelocity = emitVelocity;
 				((ParticleEmitter)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(ParticleEmitter) )).minEnergy = 2;
 				((ParticleEmitter)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(ParticleEmitter) )).maxEnergy = 2;
@@ -186,8 +186,8 @@ public partial class GUIManager : MonoBehaviour
 				((BuildFireMesh)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(BuildFireMesh) )).ConstructFire();
 				
 				// Allows the emission frequency to be greater or less to represent the width of the fire
-				((ParticleEmitter)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(ParticleEmitter) )).maxEmission = (width / 35) * localPosX * 1.8f;
-				((ParticleEmitter)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(ParticleEmitter) )).minEmission = (width / 35) * localPosX * 1.8f;
+				((ParticleEmitter)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(ParticleEmitter) )).maxEmission = (width / 35) * boundsHeight * 1.8f;
+				((ParticleEmitter)SpawnObject.transform.FindChild ( "Ice" ).GetComponent( typeof(ParticleEmitter) )).minEmission = (width / 35) * boundsHeight * 1.8f;
 				
 				// Disables any attached scripts, which aren't needed
 				foreach (MonoBehaviour script in SpawnObject.transform.FindChild ( "Ice" ).GetComponents<MonoBehaviour>()) {

@@ -239,14 +239,14 @@ public partial class GUIManager : MonoBehaviour
 	public virtual void  PressButton(float PosY, float PosX)
 	{
 		GameObject obj = null;
-		GameObject obj1 = null;
+		GameObject pair = null;
 		GameObject structure;
 		
-		float PosXInWorldSpace = PosY/height*optimalHeight;
-		float PosYInWorldSpace = PosX/width*optimalWidth;
-		if(PosYInWorldSpace < 358 && PosXInWorldSpace > 50 && PosXInWorldSpace < 635)
+		float TapHeight = PosY/height*optimalHeight;
+		float TapWidth = PosX/width*optimalWidth;
+		if(TapWidth < 358 && TapHeight > 50 && TapHeight < 635)
 		{
-			float ObjNum = Mathf.Floor((800 - PosXInWorldSpace - 153)/55);
+			float ObjNum = Mathf.Floor((optimalHeight - TapHeight - 153)/55);
 			
 			if(!(listCount(ObjectList) <= ObjNum)){
 				ActiveButton = ObjectList[(int)ObjNum].ButtonLabel;
@@ -261,25 +261,25 @@ public partial class GUIManager : MonoBehaviour
 					}
 					if(ObjectList[(int)ObjNum].PrefabName == "Elevator" || ObjectList[(int)ObjNum].PrefabName == "Pipe")
 					{
-						obj1 = (GameObject)Instantiate(UnityEngine.Resources.Load("structure"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
-						obj1.name = ObjectList[(int)ObjNum].PrefabName + "Pair";
+						pair = (GameObject)Instantiate(UnityEngine.Resources.Load("structure"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
+						pair.name = ObjectList[(int)ObjNum].PrefabName + "Pair";
 						if(GameObject.Find("structure") == null)
 						{
 					        structure = (GameObject)Instantiate(UnityEngine.Resources.Load("structure"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
 							structure.name = "structure";
 						}
-						obj1.transform.parent = GameObject.Find("structure").transform;
+						pair.transform.parent = GameObject.Find("structure").transform;
 						if(ObjectList[(int)ObjNum].PrefabName == "Elevator"){
 							levelEditorInst.Target1 = obj;
 							obj = (GameObject)Instantiate(UnityEngine.Resources.Load(ObjectList[(int)ObjNum].PrefabName), new Vector3(hit.point.x, hit.point.y, 0), Quaternion.Euler(0, 0, 0));
 							obj.name = "StartLoc";
-							obj.transform.parent = obj1.transform;
+							obj.transform.parent = pair.transform;
 							levelEditorInst.Target1 = obj;
 						}
 						else{
 							obj = (GameObject)Instantiate(UnityEngine.Resources.Load("PipeStart"), new Vector3(hit.point.x, hit.point.y, 0), Quaternion.Euler(0, 0, 0));
 							obj.name = "PipeStart";
-							obj.transform.parent = obj1.transform;
+							obj.transform.parent = pair.transform;
 							levelEditorInst.Target1 = obj;
 							((BoxCollider) obj.transform.Find("PipeStart").GetComponent(typeof(BoxCollider))).isTrigger = false;
 						}
@@ -336,7 +336,7 @@ public partial class GUIManager : MonoBehaviour
 						levelEditorInst.Target2 = obj;
 						foreach (MonoBehaviour monoBeh in obj.GetComponents(typeof(MonoBehaviour)))
 							monoBeh.enabled = false;
-						obj.transform.parent = obj1.transform;
+						obj.transform.parent = pair.transform;
 						levelEditorInst.ElevatorSpeedString = ((Elevator) obj.transform.GetComponent(typeof(Elevator))).mvmntTime.ToString("n2");
 						levelEditorInst.StringSeparation = (2*Mathf.Abs(GameObject.Find("Top").transform.localPosition.y)).ToString("n2");
 					}
@@ -346,7 +346,7 @@ public partial class GUIManager : MonoBehaviour
 						levelEditorInst.Target2 = obj;
 						foreach (MonoBehaviour monoBeh in obj.GetComponents(typeof(MonoBehaviour)))
 							monoBeh.enabled = false;
-						obj.transform.parent = obj1.transform;
+						obj.transform.parent = pair.transform;
 						((BoxCollider) obj.transform.Find("PipeEnd").GetComponent(typeof(BoxCollider))).isTrigger = false;
 					}
 				}

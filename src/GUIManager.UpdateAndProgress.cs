@@ -142,8 +142,8 @@ public partial class GUIManager : MonoBehaviour
 					if ((spawnWater) && Time.time > nextWaterTime) {
 						Vector3 TouchPos = camera.ScreenToWorldPoint (touch.position);
 						TouchPos.z = 0;
-						GameObject dop = (GameObject)Instantiate (Resources.Load ("WaterStream"), TouchPos, Quaternion.identity);
-						Destroy (dop, 2);
+						GameObject waterStream = (GameObject)Instantiate (Resources.Load ("WaterStream"), TouchPos, Quaternion.identity);
+						Destroy (waterStream, 2);
 						nextWaterTime = Time.time + .1f;
 						
 					}
@@ -164,8 +164,8 @@ public partial class GUIManager : MonoBehaviour
 					if ((spawnWater) && Time.time > nextWaterTime) {
 						Vector3 TouchPos = camera.ScreenToWorldPoint (touch.position);
 						TouchPos.z = 0;
-						GameObject dop = (GameObject)Instantiate (Resources.Load ("WaterStream"), TouchPos, Quaternion.identity);
-						Destroy (dop, 2);
+						GameObject waterStream = (GameObject)Instantiate (Resources.Load ("WaterStream"), TouchPos, Quaternion.identity);
+						Destroy (waterStream, 2);
 						nextWaterTime = Time.time + .1f;
 						
 					}
@@ -174,8 +174,8 @@ public partial class GUIManager : MonoBehaviour
 					if ((spawnWater) && Time.time > nextWaterTime) {
 						Vector3 TouchPos = camera.ScreenToWorldPoint (touch.position);
 						TouchPos.z = 0;
-						GameObject dop = (GameObject)Instantiate (Resources.Load ("WaterStream"), TouchPos, Quaternion.identity);
-						Destroy (dop, 2);
+						GameObject waterStream = (GameObject)Instantiate (Resources.Load ("WaterStream"), TouchPos, Quaternion.identity);
+						Destroy (waterStream, 2);
 						nextWaterTime = Time.time + .1f;
 						
 					}

@@ -453,8 +453,6 @@ public partial class GUIManager : MonoBehaviour {
         //Populate List
         populateList();
         
-        LevelClass TempLevel = new LevelClass(0,"Temp Name","Temp Author",0,0,0,0,0);
-        
         loadPlayedLevels();
         
         submitData();
@@ -471,9 +469,9 @@ public partial class GUIManager : MonoBehaviour {
         
         int ZValue = 15;
         
-        Vector3 SomeVector = GridObj.transform.position;
-        SomeVector.z = ZValue;
-        GridObj.transform.position = SomeVector;
+        Vector3 gridPosition = GridObj.transform.position;
+        gridPosition.z = ZValue;
+        GridObj.transform.position = gridPosition;
         
         WelcomeString = languageDictionary["Let us know how we can tailor this game for you!"];
         BuyWaterString = languageDictionary["Unleash the Magic Faucet for some extra water on those tough levels!"];

@@ -749,9 +749,9 @@ public class LevelEditor : MonoBehaviour
 				myData.Add(child.name + ";" + child.transform.position.x.ToString("F2", CultureInfo.InvariantCulture) + "," + child.transform.position.y.ToString("F2", CultureInfo.InvariantCulture) + ";" + child.transform.eulerAngles.z.ToString(CultureInfo.InvariantCulture) + ";" + child.transform.localScale.x.ToString("F2", CultureInfo.InvariantCulture) + "," + child.transform.localScale.y.ToString("F2", CultureInfo.InvariantCulture));
 				
 		}
-			int T= Mathf.CeilToInt((WaterToWin*80f)/100f);
-		if (T<1){T=1;}
-		myData.Add("Objective;" + T + ",0;0;0,0");
+			int objective= Mathf.CeilToInt((WaterToWin*80f)/100f);
+		if (objective<1){objective=1;}
+		myData.Add("Objective;" + objective + ",0;0;0,0");
 		
 		if(mode == "save")
 		{
@@ -770,13 +770,13 @@ public class LevelEditor : MonoBehaviour
 			if (flag == 0)
 				PlayerPrefs.SetString("MyCreated_" + idx + "_Name", LevelName);
 			
-			int idin = 0;
-			while (idin < listCount(myData)) {
-				PlayerPrefs.SetString("MyCreated_" + LevelName + "_" + idin, myData[idin]);
-				idin = idin + 1;
+			int lineIndex = 0;
+			while (lineIndex < listCount(myData)) {
+				PlayerPrefs.SetString("MyCreated_" + LevelName + "_" + lineIndex, myData[lineIndex]);
+				lineIndex = lineIndex + 1;
 			}
 			PlayerPrefs.SetInt("MyCreated_" + LevelName + "_ID", LevelID);
-			PlayerPrefs.SetInt("MyCreated_" + LevelName + "_Size", idin);
+			PlayerPrefs.SetInt("MyCreated_" + LevelName + "_Size", lineIndex);
 		}
 		else if(mode == "test")
 		{
@@ -785,10 +785,10 @@ public class LevelEditor : MonoBehaviour
 			
 			GUIManagerInst.levelControllerInst.Levels[20].Clear();
 
-			int idin = 0;
-			while (idin < listCount(myData)) {
-				GUIManagerInst.levelControllerInst.Levels[20].Add(myData[idin]);
-				idin = idin + 1;
+			int lineIndex = 0;
+			while (lineIndex < listCount(myData)) {
+				GUIManagerInst.levelControllerInst.Levels[20].Add(myData[lineIndex]);
+				lineIndex = lineIndex + 1;
 			}
 						
 			//don't draw editor state (for now)
