@@ -12,7 +12,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job8_TouchSpawnsAWaterStreamWhereSpawnWaterIsOn()
+	public void TouchSpawnsAWaterStreamWhereSpawnWaterIsOn()
 	{
 		GUIManager gui = Play.Start();
 		gui.View = "Play";
@@ -27,7 +27,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job9_LevelSelectSwipeScrollsAndSnapsToAPage()
+	public void LevelSelectSwipeScrollsAndSnapsToAPage()
 	{
 		GUIManager gui = Play.Start();
 		gui.View = "LevelSelect";
@@ -43,7 +43,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job25_IceBlockStopsAtWallSticksToGumAndSinksIntoPit()
+	public void IceBlockStopsAtWallSticksToGumAndSinksIntoPit()
 	{
 		Play.Start();
 		Play.Spawn("Block", new Vector3(-10, 3, 0));
@@ -69,7 +69,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job26_BlockPitRemovesWhatFallsInButIceBlocks()
+	public void BlockPitRemovesWhatFallsInButIceBlocks()
 	{
 		Play.Start();
 		BlockPitScript pit = Play.Spawn("BlockPit", new Vector3(0, 0, 1)).GetComponent<BlockPitScript>();
@@ -82,7 +82,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job27_ButtonPulsesAndOpensItsGate()
+	public void ButtonPulsesAndOpensItsGate()
 	{
 		GUIManager gui = Play.Start();
 		GameObject structure = Play.Spawn("structure", Vector3.zero);
@@ -106,7 +106,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job28_ElevatorMovesBetweenItsTwoPlaces()
+	public void ElevatorMovesBetweenItsTwoPlaces()
 	{
 		Play.Start();
 		Elevator elevator = Play.Spawn("Elevator", Vector3.zero).GetComponent<Elevator>();
@@ -122,7 +122,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job29_FireMakesSteamAndIceMakesWater()
+	public void FireMakesSteamAndIceMakesWater()
 	{
 		GUIManager gui = Play.Start();
 		gui.View = "Play";
@@ -151,7 +151,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job30_GravityPullsDropsCapsSpeedAndStartsTheEmitter()
+	public void GravityPullsDropsCapsSpeedAndStartsTheEmitter()
 	{
 		Play.Start();
 		GameObject drop = Drop(new Vector3(0, 5, 0));
@@ -179,7 +179,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job31_SpinnerTurnsBySpeedAndDirection()
+	public void SpinnerTurnsBySpeedAndDirection()
 	{
 		Play.Start();
 		Rotation clockwise = Play.Spawn("Rotator2", Vector3.zero).GetComponentInChildren(typeof(Rotation)) as Rotation;
@@ -192,7 +192,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job32_AnimatedTextureStepsThroughItsTiles()
+	public void AnimatedTextureStepsThroughItsTiles()
 	{
 		Play.Start();
 		AnimatedTexture animated = Play.Spawn("End", Vector3.zero).GetComponentInChildren(typeof(AnimatedTexture)) as AnimatedTexture;
@@ -206,7 +206,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void Job33_FireIceAndSparkleParticleMeshes()
+	public void FireIceAndSparkleParticleMeshes()
 	{
 		Play.Start();
 		foreach (string prefab in new[] { "Fire", "Ice" })

@@ -50,7 +50,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job15_PaletteHoldsEachChapterWithOneWaterAndThreeStarsAtMost()
+	public void PaletteHoldsEachChapterWithOneWaterAndThreeStarsAtMost()
 	{
 		GUIManager gui = OpenEditor(1);
 		Assert.Equal(new[] { "Water", "Star", "Block", "End", "Pit", "Fire", "Ice", "WaterWall", "WaterWallButton", "GasWall", "GasWallButton" }, gui.ObjectList.Select(o => o.PrefabName));
@@ -66,7 +66,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job16_PaletteTapPlacesSelectsAndHighlightsEachKind()
+	public void PaletteTapPlacesSelectsAndHighlightsEachKind()
 	{
 		GUIManager gui = OpenEditor(1);
 		LevelEditor editor = Play.Editor;
@@ -106,7 +106,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job17_DragMovesTheSelectionOnTheGrid()
+	public void DragMovesTheSelectionOnTheGrid()
 	{
 		GUIManager gui = OpenEditor(1);
 		LevelEditor editor = Play.Editor;
@@ -125,7 +125,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job18_PinchRotatesAndScalesTheSelection()
+	public void PinchRotatesAndScalesTheSelection()
 	{
 		GUIManager gui = OpenEditor(1);
 		LevelEditor editor = Play.Editor;
@@ -156,7 +156,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job19_TapSelectsAndDoubleTapClears()
+	public void TapSelectsAndDoubleTapClears()
 	{
 		GUIManager gui = OpenEditor(1);
 		LevelEditor editor = Play.Editor;
@@ -171,7 +171,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job20_SaveWritesTheLevelAndListsItWithItsSize()
+	public void SaveWritesTheLevelAndListsItWithItsSize()
 	{
 		GUIManager gui = OpenEditor(1);
 		BuildLevel(gui);
@@ -187,7 +187,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job21_LoadEditorDataRebuildsASavedLevelWithFireAndIce()
+	public void LoadEditorDataRebuildsASavedLevelWithFireAndIce()
 	{
 		GUIManager gui = OpenEditor(1);
 		BuildLevel(gui);
@@ -218,7 +218,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job22_TestPlayBuildsTheEditedLevelToPlay()
+	public void TestPlayBuildsTheEditedLevelToPlay()
 	{
 		GUIManager gui = OpenEditor(1);
 		BuildLevel(gui);
@@ -241,7 +241,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job24_PlayedLevelsAreListedAndPlayed()
+	public void PlayedLevelsAreListedAndPlayed()
 	{
 		GUIManager gui = Play.Start(() =>
 		{

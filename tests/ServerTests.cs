@@ -14,7 +14,7 @@ public class ServerTests : IDisposable
 	static GUIManager StartWithServer(Action prefs = null) { return Play.Start(prefs, Address); }
 
 	[Fact]
-	public void Job2_FirstStartGetsAPlayerIdAndAKeptIdIsNotAskedAgain()
+	public void FirstStartGetsAPlayerIdAndAKeptIdIsNotAskedAgain()
 	{
 		GUIManager gui = StartWithServer(() => PlayerPrefs.SetInt("id", 41));
 		Assert.True(Play.Until(() => server.stats.ContainsKey("41")));
@@ -26,7 +26,7 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
-	public void Job13_StatsLineArrivesWithTheStarsOfEachChapter()
+	public void StatsLineArrivesWithTheStarsOfEachChapter()
 	{
 		StartWithServer(() =>
 		{
@@ -52,7 +52,7 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
-	public void Job20And23_PublishingGivesTheLevelItsIdAndCreatedLevelsGetRatings()
+	public void PublishingGivesTheLevelItsIdAndCreatedLevelsGetRatings()
 	{
 		GUIManager gui = StartWithServer(() => { PlayerPrefs.SetInt("id", 3); PlayerPrefs.SetString("Name", "Ana"); });
 		gui.View = "Editor";

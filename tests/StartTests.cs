@@ -7,7 +7,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void Job1_LoadingScreenDrawsTheDeviceLanguageAndLoadsTheMainScene()
+	public void LoadingScreenDrawsTheDeviceLanguageAndLoadsTheMainScene()
 	{
 		string lang = Environment.GetEnvironmentVariable("LANG");
 		Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
@@ -28,7 +28,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job2_StartUpRestoresSettingsProgressLanguageAndPlayedLevels()
+	public void StartUpRestoresSettingsProgressLanguageAndPlayedLevels()
 	{
 		GUIManager gui = Play.Start(() =>
 		{
@@ -70,7 +70,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job3_LanguageKeysReloadTheDictionary()
+	public void LanguageKeysReloadTheDictionary()
 	{
 		GUIManager gui = Play.Start();
 		Play.Frame(KeyCode.R);
@@ -83,7 +83,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job4_BackKeyGoesBackAndQuitsOnHome()
+	public void BackKeyGoesBackAndQuitsOnHome()
 	{
 		GUIManager gui = Play.Start();
 		var back = new[] { ("Options", "Home", 1f), ("PlaySelect", "Home", 1f), ("LevelSelect", "PlaySelect", 0f), ("OriginalPause", "Play", 1f), ("Play", "OriginalPause", 0f), ("Credits", "Options", 0f), ("Victory", "LevelSelect", 0f) };
@@ -102,7 +102,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job5_PurchasesAddWaterUnlockLevelsOrCancel()
+	public void PurchasesAddWaterUnlockLevelsOrCancel()
 	{
 		GUIManager gui = Play.Start(() => PlayerPrefs.SetInt("WaterSpawners", 1));
 		gameController game = Play.Controller.GetComponent<gameController>();
@@ -128,7 +128,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job6_SteamAndIceSoundsFadeOut()
+	public void SteamAndIceSoundsFadeOut()
 	{
 		GUIManager gui = Play.Start();
 		gui.SteamSetting = 0.5f;
@@ -143,7 +143,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job7_BannerShowsOnTheVictoryViewOnly()
+	public void BannerShowsOnTheVictoryViewOnly()
 	{
 		GUIManager gui = Play.Start();
 		gui.View = "Victory";
@@ -155,7 +155,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job10_ProgressRulesCountStarsAndUnlockChapters()
+	public void ProgressRulesCountStarsAndUnlockChapters()
 	{
 		GUIManager gui = Play.Start(() => { for (int i = 0; i < 20; i++) { PlayerPrefs.SetInt("Stars1." + i, 3); PlayerPrefs.SetInt("Stars2." + i, 3); PlayerPrefs.SetInt("Stars3." + i, i < 10 ? 3 : -1); } });
 		Assert.Equal(150, Play.Field<int>(gui, "TotalStars"));
@@ -175,7 +175,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job11_IdleAnimationPlaysTwiceThenARandomOne()
+	public void IdleAnimationPlaysTwiceThenARandomOne()
 	{
 		GUIManager gui = Play.Start();
 		int[] idle = gui.Anim;
@@ -190,7 +190,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job12_FXVolumeFollowsTheSetting()
+	public void FXVolumeFollowsTheSetting()
 	{
 		GUIManager gui = Play.Start(() => PlayerPrefs.SetInt("FXSetting", 0));
 		Assert.All(Scenes.Sounds.Except(new[] { "Song", "Steam", "Ice" }), s => Assert.Equal(0f, Play.Sound(s).volume));
@@ -201,7 +201,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job14_TutorialHintIsLocalizedAndOutlined()
+	public void TutorialHintIsLocalizedAndOutlined()
 	{
 		GUIManager gui = Play.Start(() => PlayerPrefs.SetString("Language", "es"));
 		GUI.drawn.Clear();
